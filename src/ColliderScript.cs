@@ -1,0 +1,21 @@
+using UnityEngine;
+
+/// <summary>
+/// Placeholder component with no behaviour.
+/// </summary>
+public class ColliderScript : MonoBehaviour {
+	
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+	
+	void OnCollisionEnter (Collision collision) {
+
+	}
+}
