@@ -47,10 +47,15 @@ public class Player {
 				Engine.Send (car.gameObject, "OnCollisionStay", new object[] { collision }, false);
 				Frames (3);
 			} else if (command == "send") {
-				if (words.Length > 3) {
-					Find (words[1]).SendMessage (words[2], int.Parse (words[3]));
+				// The object's name may hold spaces ("Main Camera"): the method and its number come last.
+				int number;
+				bool hasNumber = int.TryParse (words[words.Length - 1], out number);
+				int method = words.Length - (hasNumber ? 2 : 1);
+				GameObject target = Find (string.Join (" ", words, 1, method - 1));
+				if (hasNumber) {
+					target.SendMessage (words[method], number);
 				} else {
-					Find (words[1]).SendMessage (words[2]);
+					target.SendMessage (words[method]);
 				}
 				Frames (3);
 			} else if (command == "pref") {
