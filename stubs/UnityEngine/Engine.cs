@@ -22,6 +22,8 @@ namespace UnityEngine {
 		internal static readonly List<MonoBehaviour> scripts = new List<MonoBehaviour> ();
 		internal static int? pendingLevel;
 
+		private static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo> ();
+
 		private static float? tapX;
 		private static float tapY;
 		private static KeyCode? key;
@@ -121,8 +123,12 @@ namespace UnityEngine {
 		}
 
 		private static bool Call (MonoBehaviour s, string method, object[] args) {
-			MethodInfo m = s.GetType ().GetMethods (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-				.FirstOrDefault (i => i.Name == method && i.GetParameters ().Length == (args == null ? 0 : args.Length));
+			string key = s.GetType ().FullName + "." + method + "/" + (args == null ? 0 : args.Length);
+			MethodInfo m;
+			if (!methods.TryGetValue (key, out m)) {
+				methods[key] = m = s.GetType ().GetMethods (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+					.FirstOrDefault (i => i.Name == method && i.GetParameters ().Length == (args == null ? 0 : args.Length));
+			}
 			if (m == null) return false;
 			try {
 				m.Invoke (s, BindingFlags.DoNotWrapExceptions, null, args, null);
