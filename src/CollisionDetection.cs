@@ -58,8 +58,8 @@ public class CollisionDetection: MonoBehaviour {
 			}
 		}
 		
-		// isCollided turns true only on the first frame of a tagged contact, which is reported as a
-		// crash, and goes false when no contact is tagged.
+		// isCollided turns true only on the first frame of a tagged contact and goes false when no
+		// contact is tagged.
 		if (tag && !isCollided) {
 			GameObject hitObject = GameObject.FindGameObjectWithTag("GamePlay");
 			isCollided = true;

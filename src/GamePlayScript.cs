@@ -789,7 +789,6 @@ public class GamePlayScript : MonoBehaviour {
 		audio.PlayOneShot(sound_coinMixer);
 		
 		PlayerPrefs.SetInt(unlockedName, 1);
-		// The price comes off the saved balances that checkCarUnlock was asked with, not the HUD's.
 		totalcash = PlayerPrefs.GetInt("cash") - unlockedCash;
 		totalcoins = PlayerPrefs.GetInt("coins") - unlockedCoins;
 		// The balances are clamped at zero before saving, so a cost larger than the balance never
