@@ -59,14 +59,17 @@ public class iTween : MonoBehaviour {
 			isRunning = true;
 			from = type == "shakeRotation" ? transform.eulerAngles : transform.position;
 		}
-		float jitter = t < 1 ? (float)(random.NextDouble () * 2 - 1) : 0;
-		Vector3 shaken = from + new Vector3 (Get ("x", 0) * jitter, Get ("y", 0) * jitter, 0);
 		if (type == "move") {
 			transform.position = new Vector3 (Mathf.Lerp (from.x, Get ("x", from.x), t), from.y, from.z);
-		} else if (type == "shakePosition") {
-			transform.position = shaken;
 		} else {
-			transform.eulerAngles = shaken;
+			// The shake ends where it began.
+			float jitter = t < 1 ? (float)(random.NextDouble () * 2 - 1) : 0;
+			Vector3 shaken = from + new Vector3 (Get ("x", 0) * jitter, Get ("y", 0) * jitter, 0);
+			if (type == "shakePosition") {
+				transform.position = shaken;
+			} else {
+				transform.eulerAngles = shaken;
+			}
 		}
 		if (t >= 1) {
 			Engine.Remove (this);
