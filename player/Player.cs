@@ -40,8 +40,9 @@ public class Player {
 				Engine.Send (Find (words[1]), command == "enter" ? "OnTriggerEnter" : "OnTriggerExit", new object[] { Find (words[2]).GetComponent<Collider> () }, false);
 				Frames (3);
 			} else if (command == "touch") {
-				Collision collision = new Collision { contacts = new[] { new ContactPoint { thisCollider = Find (words[1]).GetComponent<Collider> (), otherCollider = Find (words[2]).GetComponent<Collider> () } } };
-				Transform car = Find (words[1]).transform;
+				GameObject touching = Find (words[1]);
+				Collision collision = new Collision { contacts = new[] { new ContactPoint { thisCollider = touching.GetComponent<Collider> (), otherCollider = Find (words[2]).GetComponent<Collider> () } } };
+				Transform car = touching.transform;
 				while (car.parent != null) car = car.parent;
 				Engine.Send (car.gameObject, "OnCollisionEnter", new object[] { collision }, false);
 				Engine.Send (car.gameObject, "OnCollisionStay", new object[] { collision }, false);
