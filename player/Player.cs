@@ -59,6 +59,8 @@ public class Player {
 					target.SendMessage (words[method]);
 				}
 				Frames (3);
+			} else if (command == "show") {
+				return Show (Find (string.Join (" ", words, 1, words.Length - 1)));
 			} else if (command == "pref") {
 				int number;
 				if (int.TryParse (words[2], out number)) {
@@ -69,7 +71,7 @@ public class Player {
 			} else if (command == "prefs") {
 				return string.Join ("\n", PlayerPrefs.values.Select (p => p.Key + " = " + p.Value)) + "\n";
 			} else {
-				return "commands: scene N, tap X Y, key escape, wait S, enter A B, leave A B, touch A B, send A METHOD [N], pref KEY VALUE, prefs\n";
+				return "commands: scene N, tap X Y, key escape, wait S, enter A B, leave A B, touch A B, send A METHOD [N], show A, pref KEY VALUE, prefs\n";
 			}
 		} catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException) {
 			return "cannot do that: " + e.Message + "\n";
@@ -85,6 +87,18 @@ public class Player {
 		GameObject o = GameObject.Find (name);
 		if (o == null) throw new ArgumentException ("no active object named " + name);
 		return o;
+	}
+
+	/// <summary>One line on an object: its place, turn and size, its light, sound and GUI texture, and the listener's volume.</summary>
+	private static string Show (GameObject o) {
+		StringBuilder line = new StringBuilder (o.name + ": position " + o.transform.position + ", rotation " + o.transform.eulerAngles + ", scale " + o.transform.localScale);
+		Light light = o.GetComponent<Light> ();
+		if (light != null) line.Append (", intensity " + light.intensity.ToString ("0.0#"));
+		AudioSource audio = o.GetComponent<AudioSource> ();
+		if (audio != null) line.Append (", volume " + audio.volume.ToString ("0.0#") + (audio.isPlaying ? ", playing" : ", not playing"));
+		GUITexture guiTexture = o.GetComponent<GUITexture> ();
+		if (guiTexture != null) line.Append (", texture " + (guiTexture.texture ? guiTexture.texture.name : "none"));
+		return line + "; listener volume " + AudioListener.volume.ToString ("0.0#") + "\n";
 	}
 
 	private static void Frames (int count) {
