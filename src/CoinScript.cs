@@ -104,7 +104,6 @@ public class CoinScript : MonoBehaviour {
 	void OnTriggerEnter (Collider collider) {
 		if (!IsCollided ()) {
 			transform.parent.animation.Play ("CoinCollisionAnimation");
-			audio.PlayOneShot (sound_coinGrab);
 			// Raises the event with one coin; throws if nothing has subscribed.
 			Coin_Tick (1);
 			SetCollided (true);

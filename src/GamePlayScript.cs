@@ -619,6 +619,7 @@ public class GamePlayScript : MonoBehaviour {
 			
 			audio.PlayOneShot(sound_fail);
 			StopGameObjects(true);
+			isGameOver = true;
 			gameOverDialog.Show(val, 0);
 			selectedCar.GetComponent("CarController").SendMessage("stopAllSounds");
 			isHintLoaded = true;

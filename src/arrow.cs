@@ -37,8 +37,8 @@ public class arrow : MonoBehaviour {
                if(checkpoint.condition())
                {
                       
-                      // Move t to the next index before showing that checkpoint.
-                      t++;
+                      // Move t to the next index, if there is one, before showing that checkpoint.
+                      if(t < Checkpoints.Length - 1) t++;
                       checkpoint.breakcondition();
                       Checkpoints[t].gameObject.SetActive(true);
 

@@ -191,6 +191,11 @@ public class RaceTests : Game {
 		Assert.True (Shows ("Game Over/timeup dialog"));
 		Assert.Equal (0, Pref ("cash_level0"));
 		Assert.Contains ("Sounds/fail", Engine.Sounds);
+		Run ("key escape");
+		Assert.False (Shows ("Dialogs/Dialog_Pause"));
+		GameObject camera = Find ("Main Camera");
+		Tap ("GUISkins/Game Play/Button_Restart_ontimeup");
+		Assert.NotSame (camera, Find ("Main Camera"));
 	}
 
 	[Fact]
@@ -258,6 +263,7 @@ public class RaceTests : Game {
 
 	[Fact]
 	public void TheCoinSpinsIsTakenOnTriggerAndShrinksAway () {
+		Run ("pref sound 1");
 		Race (9);
 		GameObject coin = Find ("Coin");
 		float angle = coin.transform.eulerAngles.y;
@@ -266,6 +272,7 @@ public class RaceTests : Game {
 		Run ("enter Coin bus1");
 		Assert.Contains (Engine.Drawn, d => d.kind == "label" && d.rect.y == 110 && d.text == "1");
 		Assert.Equal ("CoinCollisionAnimation", Find ("CoinBox").GetComponent<Animation> ().played);
+		Assert.Single (Engine.Sounds, s => s == "Sounds/CoinGrab");
 		Assert.True (coin.transform.localScale.x < 1);
 		Run ("wait 4");
 		Assert.False (coin.activeSelf);
@@ -293,6 +300,8 @@ public class RaceTests : Game {
 		Assert.NotNull (Find ("cp2"));
 		Assert.Equal (1, Find ("Arrow").GetComponent<arrow> ().t);
 		Assert.Equal (14.04, Find ("Arrow").transform.eulerAngles.y, 2);
+		Run ("enter checkpoint bus1", "enter checkpoint bus1");
+		Assert.Equal (2, Find ("Arrow").GetComponent<arrow> ().t);
 	}
 
 	[Fact]
