@@ -9,7 +9,7 @@ public class CollisionDetection: MonoBehaviour {
 	
 	private bool isCollideEnter;
 	
-	private bool tag;
+	private bool isTaggedContact;
 		
 	// Use this for initialization
 	void Start () {
@@ -23,12 +23,11 @@ public class CollisionDetection: MonoBehaviour {
 	
 	void OnCollisionEnter (Collision collision) {
 		
-		ContactPoint[] contact = collision.contacts;
-		for (int i = 0; i < contact.Length; i++) {
-		    ContactPoint contacts = contact[i];
-			Debug.Log(contacts.thisCollider.name + "     " + contacts.thisCollider.tag + "     " + contacts.otherCollider.name +  "    " +  contacts.otherCollider.tag);
-			if (contacts.thisCollider.tag == "Collider") {
-				GameObject hitObject = GameObject.FindGameObjectWithTag("GamePlay");
+		ContactPoint[] contacts = collision.contacts;
+		for (int i = 0; i < contacts.Length; i++) {
+		    ContactPoint contact = contacts[i];
+			Debug.Log(contact.thisCollider.name + "     " + contact.thisCollider.tag + "     " + contact.otherCollider.name +  "    " +  contact.otherCollider.tag);
+			if (contact.thisCollider.tag == "Collider") {
 				isCollideEnter = true;
 				break;
 			}			
@@ -44,27 +43,27 @@ public class CollisionDetection: MonoBehaviour {
 	
 	void OnCollisionStay (Collision collision) {
 		
-		ContactPoint[] contact = collision.contacts;
+		ContactPoint[] contacts = collision.contacts;
 		
-		// Contacts are ignored once the game is over, so tag keeps its last value.
-		for (int i = 0; i < contact.Length && !GamePlayScript.isGameOver; i++) {
-		    ContactPoint contacts = contact[i];
+		// Contacts are ignored once the game is over, so isTaggedContact keeps its last value.
+		for (int i = 0; i < contacts.Length && !GamePlayScript.isGameOver; i++) {
+		    ContactPoint contact = contacts[i];
 			
-			if (contacts.thisCollider.tag == "Collider") {
-				tag = true;
+			if (contact.thisCollider.tag == "Collider") {
+				isTaggedContact = true;
 				break;
 			} else {
-				tag = false;
+				isTaggedContact = false;
 			}
 		}
 		
 		// isCollided turns true only on the first frame of a tagged contact and goes false when no
 		// contact is tagged.
-		if (tag && !isCollided) {
+		if (isTaggedContact && !isCollided) {
 			GameObject hitObject = GameObject.FindGameObjectWithTag("GamePlay");
 			isCollided = true;
 			hitObject.SendMessage("SetGameOverWithCrash", 0);
-		} else if(!tag) {
+		} else if(!isTaggedContact) {
 			isCollided = false;
 		}
 	}		
