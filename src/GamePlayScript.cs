@@ -165,7 +165,7 @@ public class GamePlayScript : MonoBehaviour {
 
 		selectedCar.SetActive(true);
 		
-		smoothFollowScript = (SmoothFollow) transform.gameObject.GetComponent("SmoothFollow") as SmoothFollow;
+		smoothFollowScript = transform.gameObject.GetComponent("SmoothFollow") as SmoothFollow;
 	    smoothFollowScript.SetTarget(selectedCar.transform);
 
 	
@@ -223,7 +223,7 @@ public class GamePlayScript : MonoBehaviour {
 		
 		// Lifebar
 		transform.gameObject.AddComponent ("SpritesheetAnimation");
-		lifebar = (SpritesheetAnimation) transform.gameObject.GetComponent ("SpritesheetAnimation") as SpritesheetAnimation;
+		lifebar = transform.gameObject.GetComponent ("SpritesheetAnimation") as SpritesheetAnimation;
 		lifebar.SetActive(false);
 		
 		// Coins exist only from the sixth level onward (scene 9+). PauseGame and ResumeGame use
