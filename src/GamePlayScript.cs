@@ -81,7 +81,7 @@ public class GamePlayScript : MonoBehaviour {
 	private bool showHintDialog;
 	private Texture2D texture_dialog_carUnlock;
 	private Texture2D texture_dialog_carHint;
-	private Texture2D texture_Bike;
+	private Texture2D texture_Car;
 	private Texture2D texture_dialog_sureUnlock;
 	private Texture2D texture_dialog_useit;
 	private GUISkin button_Ok;
@@ -473,26 +473,26 @@ public class GamePlayScript : MonoBehaviour {
 		Handheld.Vibrate();
 		
 		/* formula variables */
-		int a = (Application.loadedLevel-3)*100;		// level
+		int level_score = (Application.loadedLevel-3)*100;
 		// Time bonus is measured against the unscaled worst time, so it turns negative once a run
 		// is slower than that. Example: worst 30 s, finished in 24 s gives (30-24)/60*100 = 10.
-		float b = (float)(Level_WorstTime[Application.loadedLevel-4]-actual_time)/60*100;		// time
-		int c = PlayerPrefs.GetInt("carscore");
+		float time_score = (float)(Level_WorstTime[Application.loadedLevel-4]-actual_time)/60*100;
+		int car_score = PlayerPrefs.GetInt("carscore");
 		// Indexed by life-1, so a run ending with life 1 earns 25. The life-0 branch falls back to
 		// the first entry.
-		int[] data = {25,50,100,100,100,100};	// life_value
+		int[] life_scores = {25,50,100,100,100,100};
 		
 		// The first five levels (scenes 4 to 8) have no life bonus, matching DecreaseLife, which
 		// only takes lives from scene 9 onward.
 		if(Application.loadedLevel-4 <= 4) {
-			formula = a+(int)b+c;
+			formula = level_score+(int)time_score+car_score;
 		}else if(life > 0){
-			formula = a+(int)b+data[life-1]+c;
+			formula = level_score+(int)time_score+life_scores[life-1]+car_score;
 		}else{
-			formula = a+(int)b+data[0]+c;	// life=0
+			formula = level_score+(int)time_score+life_scores[0]+car_score;	// life=0
 		}
 		
-		bool isHintLoaded = false;
+		bool isRunOver = false;
 		
 		if(val == 0){
 			audio.PlayOneShot(sound_crash);
@@ -512,7 +512,7 @@ public class GamePlayScript : MonoBehaviour {
 					
 				PlayerPrefs.SetInt("cash_level"+(Application.loadedLevel-4), 0);
 				PlayerPrefs.Save();
-				isHintLoaded = true;
+				isRunOver = true;
 			}
 			
 		}
@@ -609,7 +609,7 @@ public class GamePlayScript : MonoBehaviour {
 			
 			PlayerPrefs.Save();
 			
-			isHintLoaded = true;
+			isRunOver = true;
 			
 			audio.PlayOneShot(sound_win);
 		}else if(val == 2){
@@ -622,11 +622,11 @@ public class GamePlayScript : MonoBehaviour {
 			isGameOver = true;
 			gameOverDialog.Show(val, 0);
 			selectedCar.GetComponent("CarController").SendMessage("stopAllSounds");
-			isHintLoaded = true;
+			isRunOver = true;
 		}
 		
         // An interstitial is shown after any result that ended the run, on Android only.
-        if(isHintLoaded && Application.platform == RuntimePlatform.Android) {
+        if(isRunOver && Application.platform == RuntimePlatform.Android) {
             Chartboost.CBBinding.showInterstitial("schoolbusparking");
             Debug.Log("*** Chartboost Interstitial() Called  ");
         }
@@ -719,7 +719,7 @@ public class GamePlayScript : MonoBehaviour {
 	/* Car Hint Dialog Code */
 	private void LoadHintDialog(){
 		
-		texture_Bike = null;
+		texture_Car = null;
 		skin_font_hint = (GUISkin) Resources.Load("GUISkins/Hint/Skin_Font", typeof(GUISkin));
 		skin_font_hint.label.fontSize = (int)Utils.getX(20);
 		int i = Application.loadedLevel-4;
@@ -730,10 +730,10 @@ public class GamePlayScript : MonoBehaviour {
 		// Suggests bus 2 on levels 6-10 and bus 3 from level 11 when a lower car is selected. In
 		// either case the intro slide waits for the hint's Ok button.
 		if(selected_car < 2 && i > 4 && i <= 9){
-			texture_Bike =  Resources.Load("Help/bus2", typeof(Texture2D)) as Texture2D;
+			texture_Car =  Resources.Load("Help/bus2", typeof(Texture2D)) as Texture2D;
 			showHintDialog = true;
 		}else if(selected_car < 3 && i > 9){
-			texture_Bike =  Resources.Load("Help/bus3", typeof(Texture2D)) as Texture2D;		
+			texture_Car =  Resources.Load("Help/bus3", typeof(Texture2D)) as Texture2D;		
 			showHintDialog = true;
 		}
 		
@@ -774,7 +774,7 @@ public class GamePlayScript : MonoBehaviour {
 			button_UseIt = (GUISkin) Resources.Load("GUISkins/Hint/CarUnlock/Button_UseIt", typeof(GUISkin));
 			button_Later = (GUISkin) Resources.Load("GUISkins/Hint/CarUnlock/Button_Later", typeof(GUISkin));
 			
-			texture_Bike =  Resources.Load("Help/"+PlayerPrefs.GetString("checkCarUnlock_Name"), typeof(Texture2D)) as Texture2D;
+			texture_Car =  Resources.Load("Help/"+PlayerPrefs.GetString("checkCarUnlock_Name"), typeof(Texture2D)) as Texture2D;
 			unlockedCash= PlayerPrefs.GetInt("checkCarUnlock_Cash");
 			unlockedCoins= PlayerPrefs.GetInt("checkCarUnlock_Coins");
 			
@@ -820,7 +820,7 @@ public class GamePlayScript : MonoBehaviour {
 		// these panels loads the next scene.
 		if(showUnlockDialog == 1){
 			GUI.DrawTexture(new Rect(x_pos,y_pos, Utils.getX(texture_dialog_carUnlock.width), Utils.getY(texture_dialog_carUnlock.height)), texture_dialog_carUnlock);
-			GUI.DrawTexture(new Rect(x_pos+Utils.getX(80), y_pos+Utils.getY(75), Utils.getX(texture_Bike.width), Utils.getY(texture_Bike.height)), texture_Bike);
+			GUI.DrawTexture(new Rect(x_pos+Utils.getX(80), y_pos+Utils.getY(75), Utils.getX(texture_Car.width), Utils.getY(texture_Car.height)), texture_Car);
 			
 			/* Close / Dismiss */
 			GUI.skin = button_Dismiss;		
@@ -882,7 +882,7 @@ public class GamePlayScript : MonoBehaviour {
 		GUI.DrawTexture(new Rect(0,0,Screen.width, Screen.height), bg_transparent);
 		
 		GUI.DrawTexture(new Rect(x_pos,y_pos, Utils.getX(texture_dialog_carHint.width), Utils.getY(texture_dialog_carHint.height)), texture_dialog_carHint);
-		GUI.DrawTexture(new Rect(x_pos+Utils.getX(100), y_pos+Utils.getY(110), Utils.getX(texture_Bike.width), Utils.getY(texture_Bike.height)), texture_Bike);
+		GUI.DrawTexture(new Rect(x_pos+Utils.getX(100), y_pos+Utils.getY(110), Utils.getX(texture_Car.width), Utils.getY(texture_Car.height)), texture_Car);
 		
 		/* Ok / Cancel */
 		GUI.skin = button_Ok;		
