@@ -9,7 +9,7 @@ public class GameOverDialog
   private GUISkin button_restart;
   private GUISkin button_mainmenu;
   private GUISkin button_next;
-  private GUISkin Button_Restart_onpause;
+  private GUISkin button_restart_onpause;
 
   private Texture2D dialog;
   private Texture2D caption;
@@ -33,7 +33,7 @@ public class GameOverDialog
   /// Set only when a level-complete dialog is shown and never cleared, so once set it stays true
   /// for this instance's lifetime.
   /// </summary>
-  private bool Check;
+  private bool isLevelCompleted;
 
   //events
   public delegate void OnClickEvent();
@@ -52,7 +52,7 @@ public class GameOverDialog
     button_restart = Resources.Load("GUISkins/Game Play/Button_Restart_ontimeup", typeof(GUISkin)) as GUISkin;
     button_mainmenu = Resources.Load("GUISkins/Game Play/Button_Menu_comp", typeof(GUISkin)) as GUISkin;
     button_next = Resources.Load("GUISkins/Game Play/Button_Next", typeof(GUISkin)) as GUISkin;
-    Button_Restart_onpause=Resources.Load("GUISkins/Game Play/Button_Restart_onpause", typeof(GUISkin)) as GUISkin;
+    button_restart_onpause=Resources.Load("GUISkins/Game Play/Button_Restart_onpause", typeof(GUISkin)) as GUISkin;
     //CALCULATE THE X, Y, AND SIZE OF THE DIALOG
     rect = new Rect (Screen.width / 2 - Utils.getX(dialog.width) / 2,Screen.height / 2 - Utils.getY(dialog.height) / 2 -10, Utils.getX(dialog.width), Utils.getY(dialog.height)+40);
     
@@ -85,7 +85,7 @@ public class GameOverDialog
       dialog = Resources.Load("Game Over/gameover dialog",typeof(Texture2D)) as Texture2D;
     else if (crash == 1) {
             dialog = Resources.Load("Game Over/gamecomplete dialog",typeof(Texture2D)) as Texture2D;
-            Check=true;
+            isLevelCompleted=true;
     }
     else if (crash == 2)
       dialog = Resources.Load("Game Over/timeup dialog",typeof(Texture2D)) as Texture2D;
@@ -170,15 +170,15 @@ public class GameOverDialog
       }
       
       // Both branches draw the same main menu button at the same place, so this button does not
-      // depend on Check.
-      if (!Check) {
+      // depend on isLevelCompleted.
+      if (!isLevelCompleted) {
         //GUI MAIN MENU
         GUI.skin = button_mainmenu;
         if (GUI.Button(new Rect(Utils.getX(188),Utils.getY(325),Utils.getX(button_mainmenu.button.active.background.width),Utils.getY(button_mainmenu.button.active.background.height)),string.Empty)) {
           Button_MainMenu_OnClick();
         }
       }
-      if (Check) {
+      if (isLevelCompleted) {
         //GUI MAIN MENU
         GUI.skin = button_mainmenu;
         if (GUI.Button(new Rect(Utils.getX(188),Utils.getY(325),Utils.getX(button_mainmenu.button.active.background.width),Utils.getY(button_mainmenu.button.active.background.height)),string.Empty)) {
@@ -205,14 +205,14 @@ public class GameOverDialog
           buttonX = Utils.getX(466);
         }
       }
-      if (Check) {
-        GUI.skin = Button_Restart_onpause;
+      if (isLevelCompleted) {
+        GUI.skin = button_restart_onpause;
         //GUI RESTART
-        if (GUI.Button(new Rect(buttonX + Utils.getX(-14.1f),Utils.getY(325),Utils.getX(Button_Restart_onpause.button.active.background.width),Utils.getY(Button_Restart_onpause.button.active.background.height)),string.Empty)) {
+        if (GUI.Button(new Rect(buttonX + Utils.getX(-14.1f),Utils.getY(325),Utils.getX(button_restart_onpause.button.active.background.width),Utils.getY(button_restart_onpause.button.active.background.height)),string.Empty)) {
           Button_Restart_OnClick();
         }
       }
-      if (!Check) {
+      if (!isLevelCompleted) {
         GUI.skin = button_restart;
         //GUI RESTART
         if (GUI.Button(new Rect(buttonX - Utils.getX(-10),Utils.getY(325),Utils.getX(button_restart.button.active.background.width),Utils.getY(button_restart.button.active.background.height)),string.Empty)) {
