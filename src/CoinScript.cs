@@ -5,7 +5,7 @@ using UnityEngine;
 /// before pickup.
 /// </summary>
 public class CoinScript : MonoBehaviour {
-	public delegate void OnClickEvent (int q);
+	public delegate void OnClickEvent (int coins);
 	public event OnClickEvent Coin_Tick;
 	
 	private Timer coinDestroyTimer;

@@ -9,7 +9,7 @@ public class arrow : MonoBehaviour {
        public int t;
 
        private Checkpoints checkpoint;
-       private GameObject script;
+       private GameObject checkpointObject;
        
 	// Use this for initialization
 	void Start () {
@@ -20,8 +20,8 @@ public class arrow : MonoBehaviour {
 
                // Needs a scene object named exactly "checkpoint" that carries a Checkpoints
                // component.
-               script = GameObject.Find("checkpoint");
-               checkpoint = script.GetComponent <Checkpoints>();
+               checkpointObject = GameObject.Find("checkpoint");
+               checkpoint = checkpointObject.GetComponent <Checkpoints>();
 	}
 	
 	// Update is called once per frame

@@ -29,10 +29,10 @@ public class volume : MonoBehaviour
 	void Update()
 	{
 		
-		Ray ray3 = hcamer.ScreenPointToRay(Input.mousePosition);
+		Ray ray = hcamer.ScreenPointToRay(Input.mousePosition);
 		
 		
-		if (Physics.Raycast (ray3, out hit))
+		if (Physics.Raycast (ray, out hit))
 		{
 			if (Input.GetMouseButtonDown(0) && hit.collider.gameObject == button) {
 				
