@@ -59,7 +59,7 @@ public class CarSelectionSceneScript : MonoBehaviour {
 	private NotEnoughCoinsDialog notEnoughCoinsDialog;
 	private UnlockCarDialog unlockCarDialog;
 
-	private Timer time;
+	private Timer timer;
 
 	public GameObject texture_loading;
 	public GameObject texture_loading2;
@@ -120,8 +120,8 @@ public class CarSelectionSceneScript : MonoBehaviour {
 		
 		isCurrentCarLocked = false;
 
-		time = (Timer)GameObject.Find("Timer").GetComponent("Timer");
-		time.Start();
+		timer = (Timer)GameObject.Find("Timer").GetComponent("Timer");
+		timer.Start();
 		
 		for(int i = 0; i < cars.Length; i++){
 			cars[i].SetActive(false);
@@ -285,8 +285,8 @@ public class CarSelectionSceneScript : MonoBehaviour {
 			// Bars grow from the old car's width to the new one over the Timer's elapsed seconds;
 			// Lerp clamps, so after one second the bar stays at its target. Steering uses a /50
 			// scale and engine /100, both based on bar_steering's width.
-			GUI.DrawTexture (new Rect (Utils.getX (75), Utils.getY (140), Mathf.Lerp (oldSteerValue, CarSelectionSceneScript.carSteerValues [currentIndex] * Utils.getX (bar_steering.width + 100) / 50, time.GetElapsedSeconds ()), Utils.getY (bar_steering.height - 2)), bar_steering);
-			GUI.DrawTexture (new Rect (Utils.getX (75), Utils.getY (200), Mathf.Lerp (oldEngineValue, CarSelectionSceneScript.carEngineValues [currentIndex] * Utils.getX (bar_steering.width + 5) / 100, time.GetElapsedSeconds ()), Utils.getY (bar_steering.height)), bar_steering);
+			GUI.DrawTexture (new Rect (Utils.getX (75), Utils.getY (140), Mathf.Lerp (oldSteerValue, CarSelectionSceneScript.carSteerValues [currentIndex] * Utils.getX (bar_steering.width + 100) / 50, timer.GetElapsedSeconds ()), Utils.getY (bar_steering.height - 2)), bar_steering);
+			GUI.DrawTexture (new Rect (Utils.getX (75), Utils.getY (200), Mathf.Lerp (oldEngineValue, CarSelectionSceneScript.carEngineValues [currentIndex] * Utils.getX (bar_steering.width + 5) / 100, timer.GetElapsedSeconds ()), Utils.getY (bar_steering.height)), bar_steering);
 
 			if (isCurrentCarLocked) {
 				GUI.DrawTexture (new Rect (Utils.getX (480), Utils.getY (250), Utils.getX (texture_lock.width), Utils.getY (texture_lock.height)), texture_lock);
@@ -306,7 +306,7 @@ public class CarSelectionSceneScript : MonoBehaviour {
 				if (GUI.Button (new Rect (Utils.getX (720), Utils.getY (270), Utils.getX (skin_button_next.button.normal.background.width), Utils.getY (skin_button_next.button.normal.background.height)), "")) {
 					Play_ButtonClickSound ();
 					
-					time.reset();
+					timer.reset();
 					
 					// The start width uses /100 and plain width, unlike the target formulas, so
 					// the animation may jump when it begins.
@@ -332,7 +332,7 @@ public class CarSelectionSceneScript : MonoBehaviour {
 				if (GUI.Button (new Rect (Utils.getX (250), Utils.getY (270), Utils.getX (skin_button_prev.button.normal.background.width), Utils.getY (skin_button_prev.button.normal.background.height)), "")) {
 					Play_ButtonClickSound ();
 					
-					time.reset ();
+					timer.reset ();
 					
 					oldSteerValue = CarSelectionSceneScript.carSteerValues [currentIndex] * Utils.getX (bar_steering.width) / 100;
 					oldEngineValue = CarSelectionSceneScript.carEngineValues [currentIndex] * Utils.getX (bar_steering.width) / 100;

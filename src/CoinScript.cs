@@ -36,9 +36,9 @@ public class CoinScript : MonoBehaviour {
 	/// <summary>
 	/// The shared Timer is reset on assignment so the lifetime counts from when it is attached.
 	/// </summary>
-	public void SetTimer (Timer time) {
-		time.reset ();
-		coinDestroyTimer = time;
+	public void SetTimer (Timer timer) {
+		timer.reset ();
+		coinDestroyTimer = timer;
 	}
 
 	public Timer GetTimer () {
