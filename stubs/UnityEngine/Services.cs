@@ -26,11 +26,9 @@ namespace UnityEngine {
 		}
 	}
 
+	/// <summary>The phone's vibration: there is no device here, so it does nothing.</summary>
 	public static class Handheld {
-		internal static int vibrations;
-
 		public static void Vibrate () {
-			vibrations++;
 		}
 	}
 
